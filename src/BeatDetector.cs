@@ -11,6 +11,7 @@ public class BeatDetector : MonoBehaviour {
     public MusicAnalyzer MusicAnalyzer;
     
 	void Start () {
+        MusicAnalyzer = MusicAnalyzer.Instance;
         VisualData = new Color[500 * 200];
         Elapsed = 0;
 	}

@@ -67,6 +67,7 @@ public class Demo : MonoBehaviour
 		if(GUI.Button(new Rect(0.1f * Screen.width, 0.675f * Screen.height, 0.8f * Screen.width, 0.1f * Screen.height), 
 							"Destroy Banner"))
 		{
+			AdsAdmob.DestroyBanner();
 		}
 		
 	}

@@ -196,7 +196,8 @@ public class MusicAnalyzer
 	{
 		if(_songData == null) return;
 		
-		while(_noteAnalysisIdx < _currentChunk)
+		// A chunk is judged once its threshold is set: 15 chunks behind, or all once the last chunk is in.
+		while(_noteAnalysisIdx < (_currentChunk == ChunkCount ? ChunkCount : _currentChunk - ThresholdRange))
 		{
 			int i = _noteAnalysisIdx;
 			if(_chunkArray[i].Threshold * _thresholdMul + _thresholdAdd < _chunkArray[i].DeltaAmplitude)
@@ -259,7 +260,7 @@ public class MusicAnalyzer
 		// Five chunks per call spread the analysis across frames.
 		for(int i = 0; i < 5; ++i)
 		{
-			if(_currentChunk < ChunkCount - 1)
+			if(_currentChunk < ChunkCount)
 			{
 				ChunkAnalysis(_currentChunk);
 				_currentChunk++;

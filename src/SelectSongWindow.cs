@@ -276,12 +276,16 @@ public class SelectSongWindow : BaseWindow {
 	
 	public void SelectFolderInFolder(GameObject go, float index)
 	{
+		fileBrowser.SetNewDirectory(Path.Combine(fileBrowser.m_currentDirectory, go.GetComponent<ItemInFolder>().Name));
+		fileBrowser.SwitchDirectoryNow();
+		ShowListFile();
 	}
 	
 	public void SelectFileInFolder(GameObject go, float index){
 
 		ItemInFolder result = go.GetComponent<ItemInFolder>();
 		Debug.Log("Intem: " + result);
+		yourNameSong = result.Name;
 		StartCoroutine (FileSelectedCallback (result.Url));
 		
 	}

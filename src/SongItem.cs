@@ -7,6 +7,7 @@ public class SongItem : MonoBehaviour {
 	public UILabel nameSong;
 	string songName;
 	public int ID;
+	public string songServer = "https://songs.example/files/";
 
 	public UIToggle toggleButton;
 
@@ -107,9 +108,9 @@ public class SongItem : MonoBehaviour {
 	
 	public IEnumerator DownloadSong(){
 		string fileName = NameSong.Replace (" ", "%20");
-		WWW www = new WWW ("https://songs.example/files/" +fileName+ ".mp3");
+		WWW www = new WWW (songServer + fileName+ ".mp3");
 		yield return www;
-		Debug.Log("https://songs.example/files/" +fileName+ ".mp3");
+		Debug.Log(songServer + fileName+ ".mp3");
 		Debug.Log (www.error);
 		if (www.error == null)
 		{
