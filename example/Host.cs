@@ -20,7 +20,7 @@ public static class Host {
 	public static void Click(string name) {
 		GameObject go = Find(name);
 		if (go != null && go.GetComponent<UIButton>() != null)
-			go.SendMessage("OnClick");
+			Engine.Send(name, "OnClick", null);
 		else
 			GUI.clicked = name;
 		Engine.Frame();
