@@ -38,7 +38,7 @@ public  static class SaveLibrary {
 		if (File.Exists(Application.persistentDataPath + "/Library.dat"))
 		{
 			BinaryFormatter bf = new BinaryFormatter();
-			FileStream file = File.Open(Application.persistentDataPath + "/Library.dat", FileMode.Open);
+			using FileStream file = File.Open(Application.persistentDataPath + "/Library.dat", FileMode.Open);
 			_library = (LibrarySong)bf.Deserialize(file);
 			file.Close();
 		}

@@ -22,7 +22,7 @@ public static class SaveManager {
 		if (File.Exists(Application.persistentDataPath + "/BestScore.dat"))
 		{
 			BinaryFormatter bf = new BinaryFormatter();
-			FileStream file = File.Open(Application.persistentDataPath + "/BestScore.dat", FileMode.Open);
+			using FileStream file = File.Open(Application.persistentDataPath + "/BestScore.dat", FileMode.Open);
 			MyProfile = (BestScore)bf.Deserialize(file);
 			file.Close();
 		}

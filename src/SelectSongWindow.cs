@@ -314,6 +314,7 @@ public class SelectSongWindow : BaseWindow {
 		float WWWStart2 = Time.realtimeSinceStartup;
 		AudioClip clip =  www.GetAudioClip(false,false,AudioType.MPEG);
 		float WWWStart3 = Time.realtimeSinceStartup;
+		www.Dispose();
 		string[] parts = path.Split(Path.DirectorySeparatorChar);
 		clip.name = parts[parts.Length-1];
 		

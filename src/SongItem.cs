@@ -103,6 +103,7 @@ public class SongItem : MonoBehaviour {
 			else{
 				Downloaded = false;
 			}
+			www.Dispose();
 		}
 	}
 	
@@ -133,6 +134,7 @@ public class SongItem : MonoBehaviour {
 			NoticeWindow.Instance.Title = "Download failed! Check your internet connection";
 			NoticeWindow.Instance.Fail = true;
 		}
+		www.Dispose();
 
 		
 	}

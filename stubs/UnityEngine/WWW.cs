@@ -9,7 +9,7 @@ using NAudio.Wave;
 
 namespace UnityEngine
 {
-	public class WWW
+	public class WWW : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient();
 		private readonly string url;
@@ -41,6 +41,8 @@ namespace UnityEngine
 			}
 			catch (Exception e) { error = e.Message; }
 		}
+
+		public void Dispose() { bytes = null; }
 
 		public AudioClip audioClip { get { return Decode(url.EndsWith(".mp3", StringComparison.OrdinalIgnoreCase)); } }
 
