@@ -25,18 +25,18 @@ public class BeatDetector : MonoBehaviour {
             // Spans two seconds around Elapsed: i=0 gives Elapsed-1, i=250 gives Elapsed, i=499
             // gives Elapsed+0.996.
             float time = Elapsed + i/(length/2f) - 1;
-            float energy, value, deviation;
+            float delta, pitch, threshold;
             
-            MusicAnalyzer.PlotChunk(time, out energy, out value, out deviation);
+            MusicAnalyzer.PlotChunk(time, out delta, out pitch, out threshold);
             for(var j = 1; j < 200; j++){
-                float prob = j < energy ? 1f : 0;
-                float from = j < energy ? value * .05f : 0;
-                VisualData[j * length + i] = new Color(prob, from, 0);
+                float red = j < delta ? 1f : 0;
+                float green = j < delta ? pitch * .05f : 0;
+                VisualData[j * length + i] = new Color(red, green, 0);
             }
             
             // Bounds keep the marker row inside the 200 rows.
-            if(deviation < 199 && deviation > 0){
-                VisualData[length * Mathf.RoundToInt(deviation) + i] = Color.white; 
+            if(threshold < 199 && threshold > 0){
+                VisualData[length * Mathf.RoundToInt(threshold) + i] = Color.white; 
             }
         }
         for(int i = 0; i < 200; i++){        
