@@ -60,10 +60,8 @@ public class SelectSongWindow : BaseWindow {
 		UIEventListener.Get(playGuitarSongButton.gameObject).onClick+=PlaySong;
 		UIEventListener.Get(downloadGuitarSongButton.gameObject).onClick+=DownloadSong;
 		UIEventListener.Get(playYourSong.gameObject).onClick+=PlayYourSong;
-		int numofList = GameManager.Instance.guitarGameplay.Playlist.Length;
-		
 		SongData[] list = GameManager.Instance.guitarGameplay.Playlist;
-		for (int i =0 ; i <numofList ; i++)
+		for (int i =0 ; i <list.Length ; i++)
 		{
 			LoadListSong(i,list[i]);
 		}
@@ -304,24 +302,24 @@ public class SelectSongWindow : BaseWindow {
 		WindowManager.Instance.ShowPopup(WindowName.Notice);
 		
 		yield return null;
-		float WWWStart = Time.realtimeSinceStartup;
+		float wwwStart = Time.realtimeSinceStartup;
 		WWW www = new WWW ("file://"+path);
 		
 		while (!www.isDone)
 		{
 			yield return www;
 		}
-		float WWWStart2 = Time.realtimeSinceStartup;
+		float wwwEnd = Time.realtimeSinceStartup;
 		AudioClip clip =  www.GetAudioClip(false,false,AudioType.MPEG);
-		float WWWStart3 = Time.realtimeSinceStartup;
+		float clipEnd = Time.realtimeSinceStartup;
 		www.Dispose();
 		string[] parts = path.Split(Path.DirectorySeparatorChar);
 		clip.name = parts[parts.Length-1];
 		
-		float WWWStart6 = Time.realtimeSinceStartup;
-		MyTimer.WWW = WWWStart2 - WWWStart;
-		MyTimer.WWWAudioClip = WWWStart3 - WWWStart2;
-		MyTimer.TotalAnalysis = WWWStart6 - WWWStart3;
+		float analysisStart = Time.realtimeSinceStartup;
+		MyTimer.WWW = wwwEnd - wwwStart;
+		MyTimer.WWWAudioClip = clipEnd - wwwEnd;
+		MyTimer.TotalAnalysis = analysisStart - clipEnd;
 		SongData data = new SongData();
 		data.BackgroundTrack = clip;
 		data.BeatsPerMinute = 60.0f + DifficultyLevel.Level*3.0f;
