@@ -25,7 +25,7 @@ public class MusicAnalyzer
 		get { 
 			if(_instance == null)
 				_instance = new MusicAnalyzer();
-			return MusicAnalyzer._instance;
+			return _instance;
 		}
 	}
 	
@@ -271,11 +271,11 @@ public class MusicAnalyzer
 
 	public void PlotChunk(float time, out float delta, out float pitch, out float threshold)
 	{
-		float doubleChunkCount = time / _length * ChunkCount;
-		int chunkIndex = Mathf.FloorToInt(doubleChunkCount);
+		float chunkPosition = time / _length * ChunkCount;
+		int chunkIndex = Mathf.FloorToInt(chunkPosition);
 		// Capped at ChunkCount-2 so chunkIndex+1 is valid. Needs at least two chunks.
 		chunkIndex = Mathf.Clamp(chunkIndex, 0, ChunkCount-2);
-		float fi = doubleChunkCount - chunkIndex;
+		float fi = chunkPosition - chunkIndex;
 		
 		delta = _chunkArray[chunkIndex].DeltaAmplitude;
 		pitch = Mathf.Lerp(_chunkArray[chunkIndex].Pitch, _chunkArray[chunkIndex+1].Pitch, fi);
