@@ -11,7 +11,7 @@ public class TextEffect : MonoBehaviour {
 		transform.position = new Vector3(pos_x,pos_y,0);
 		Destroy(gameObject,2.0f);
 		iTween.MoveBy(gameObject,new Vector3(0f,0f,2.0f),4.0f);
-		iTween.ScaleTo(gameObject,new Vector3(0f,0f,0f),4.0f);
+		iTween.ScaleTo(gameObject,Vector3.zero,4.0f);
 
 	}
 	
