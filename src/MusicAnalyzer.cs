@@ -341,7 +341,7 @@ internal class Chunk
 		else
 		{
 			// Level 12 gives about 11.92, level 79 about 20.47.
-			return 22 - (121.0f) / level;
+			return 22 - 121.0f / level;
 		}
 	}
 }
